@@ -181,16 +181,15 @@ namespace Bralerio.Shared.VMGold.MI
         }
 
         /// <summary>
-        /// isBranchDataReqd is not read here. Branch columns are filled whenever a matching branch
-        /// row exists, whatever the flag says.
+        /// Branch columns are filled only when isBranchDataReqd is true and a matching branch row
+        /// exists. Otherwise they stay DBNull.
         /// </summary>
         private DataTable FillPolicyTable(bool isBranchDataReqd, Recordset policySet, DataTable policyTable)
         {
             DataRow policyRow;
             // This reads the same wrapper property that GetBranchTable uses. The Filter set inside
-            // the loop stays on that recordset after this method returns. Setting the local
-            // variable to null at the end does not clear the filter.
-            Recordset branchSet = objVmproWrap.PoliAgencyBranDetails;
+            // the loop is cleared after the loop, so GetBranchTable still reads every branch row.
+            Recordset branchSet = isBranchDataReqd ? objVmproWrap.PoliAgencyBranDetails : null;
 
             if (!policySet.BOF)
             {
@@ -246,11 +245,14 @@ namespace Bralerio.Shared.VMGold.MI
                 // Single quotes in the policy number are doubled so the value stays inside the
                 // quoted literal of the ADO filter expression. For example, a number written as
                 // 12'3 becomes the filter PoliNumb = '12''3'.
-                branchSet.Filter = "PoliNumb = '" + Convert.ToString(policySet.Fields["PolicyNo"].Value).Replace("'", "''") + "'";
+                if (isBranchDataReqd)
+                {
+                    branchSet.Filter = "PoliNumb = '" + Convert.ToString(policySet.Fields["PolicyNo"].Value).Replace("'", "''") + "'";
+                }
 
                 // EOF right after the filter means no branch row matched this policy. In that case
                 // the branch columns stay DBNull for this row, and the row is still added.
-                if (!branchSet.EOF)
+                if (isBranchDataReqd && !branchSet.EOF)
                 {
                     // Only the first matching branch row is used. If a policy has more than one
                     // branch row, the others are ignored. BranName fills both the short and the
@@ -269,7 +271,10 @@ namespace Bralerio.Shared.VMGold.MI
                 policySet.MoveNext();
             }
             
-            branchSet = null;
+            if (isBranchDataReqd)
+            {
+                branchSet.Filter = "";
+            }
 
             return policyTable;
         }
@@ -708,7 +713,7 @@ namespace Bralerio.Shared.VMGold.MI
             fundLedgerTable = new DataTable("REFundLedgerTable");
 
             // PolicyNo is typed Int64 here but String in the other tables. The source values must
-            // be numeric. NumbOfUnits is Int32 here, while the transaction table uses Double.
+            // be numeric.
             fundLedgerTable.Columns.Add("PolicyNo", System.Type.GetType("System.Int64"));
             fundLedgerTable.Columns.Add("FamilyCode", System.Type.GetType("System.String"));
             fundLedgerTable.Columns.Add("HeadName", System.Type.GetType("System.String"));
@@ -721,7 +726,7 @@ namespace Bralerio.Shared.VMGold.MI
             fundLedgerTable.Columns.Add("TranDate", System.Type.GetType("System.DateTime"));
             fundLedgerTable.Columns.Add("TranTypeID", System.Type.GetType("System.Int32"));
             fundLedgerTable.Columns.Add("NAV", System.Type.GetType("System.Double"));
-            fundLedgerTable.Columns.Add("NumbOfUnits", System.Type.GetType("System.Int32"));
+            fundLedgerTable.Columns.Add("NumbOfUnits", System.Type.GetType("System.Double"));
             // StatDate is declared but never filled, so it stays DBNull.
             fundLedgerTable.Columns.Add("StatDate", System.Type.GetType("System.DateTime"));
             fundLedgerTable.Columns.Add("UnitClosBala", System.Type.GetType("System.Double"));

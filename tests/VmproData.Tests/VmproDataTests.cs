@@ -124,14 +124,15 @@ namespace Bralerio.Shared.VMGold.MI.Tests
         }
 
         [Fact]
-        public void FundLedgerTableHoldsEveryLedgerRow()
+        public void FundLedgerTableHoldsEveryLedgerRowWithItsFractionalUnits()
         {
             DataTable table = RunGroupOne().GetFundLedgerTable();
 
             Assert.Equal(2, table.Rows.Count);
             Assert.Equal(1001L, table.Rows[0]["PolicyNo"]);
             Assert.Equal(250.0, table.Rows[0]["UnitClosBala"]);
-            Assert.Equal(483.0, table.Rows[1]["UnitClosBala"]);
+            Assert.Equal(233.645, table.Rows[1]["NumbOfUnits"]);
+            Assert.Equal(483.645, table.Rows[1]["UnitClosBala"]);
         }
 
         [Fact]
@@ -141,6 +142,28 @@ namespace Bralerio.Shared.VMGold.MI.Tests
             Run(vmproData, "G1", "", false);
 
             Assert.Null(vmproData.GetBranchTable());
+        }
+
+        [Fact]
+        public void PolicyTableWithoutBranchDataLeavesTheBranchColumnsEmpty()
+        {
+            VmproData vmproData = new VmproData();
+            Run(vmproData, "G1", "", false);
+
+            DataTable table = vmproData.GetPolicyTable(false);
+
+            Assert.Equal(2, table.Rows.Count);
+            Assert.Equal(DBNull.Value, table.Rows[0]["BranShorName"]);
+        }
+
+        [Fact]
+        public void BranchTableReadAfterThePolicyTableHoldsEveryBranchRow()
+        {
+            VmproData vmproData = RunGroupOne();
+            vmproData.GetPolicyTable(true);
+
+            DataRow row = Assert.Single(vmproData.GetBranchTable().Rows.Cast<DataRow>());
+            Assert.Equal("12'3", row["PoliNumb"]);
         }
 
         [Fact]
