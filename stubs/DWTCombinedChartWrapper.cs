@@ -39,7 +39,7 @@ namespace DWTCombinedChartWrapper
             data.ReadXml(Environment.GetEnvironmentVariable("VMPRO_DATA"));
 
             HashSet<string> policies = new HashSet<string>();
-            foreach (DataRow row in Section(data, "PoliciesDetails", null).Rows)
+            foreach (DataRow row in (data.Tables["PoliciesDetails"] ?? new DataTable()).Rows)
             {
                 if (Convert.ToString(row["GroupCode"]) == GrouId
                     && (string.IsNullOrEmpty(MembID) || Convert.ToString(row["MembID"]) == MembID)
@@ -68,7 +68,7 @@ namespace DWTCombinedChartWrapper
 
         /// <summary>
         /// The rows of the section whose policy number (PolicyNo, PoliNumb or policyno) is one of the
-        /// policies, or all its rows when policies is null. A section that the file lacks is empty.
+        /// policies. A section that the file lacks is empty.
         /// </summary>
         private static DataTable Section(DataSet data, string name, HashSet<string> policies)
         {
@@ -76,10 +76,6 @@ namespace DWTCombinedChartWrapper
             if (table == null)
             {
                 return new DataTable(name);
-            }
-            if (policies == null)
-            {
-                return table;
             }
 
             DataColumn policyColumn = table.Columns["PolicyNo"] ?? table.Columns["PoliNumb"];
