@@ -55,13 +55,11 @@ namespace Bralerio.Shared.VMGold.MI
             // recordset that the wrapper exposes after this call. Call this first, and call it
             // again with new inputs to get fresh tables. The flags decide which sections are
             // produced, so a section that was not requested may come back null.
-            bool success = objVmproWrap.GetVMProData(CalcDate, GrouId, MembID, PoliNumb, ShowPoliDeta, 
+            return objVmproWrap.GetVMProData(CalcDate, GrouId, MembID, PoliNumb, ShowPoliDeta, 
                 ShowPoliRideDeta,ShowPoliPremDepoDeta, CashInOut, CashFlow, ShowULIPPoliFundLedger, ShowPoliAnnuDeta,
                 CashFlowStarDate, ShowPoliBranDeta, ShowPoliAgencyDeta, Agency, PoliType, IncuLoyaAddi, IncuTermBonu,
                 IntrimReversionaryBonu, ForeCastBonu, LAScenario, ULIPScenario, PastExpe, FundIDForPastExpe, SurrValue,
                 LoanAvailable);
-
-            return success;
         }
 
         /// <summary>
