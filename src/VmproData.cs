@@ -1,6 +1,4 @@
 using System;
-using System.Runtime;
-using System.Runtime.CompilerServices;
 using System.Data;
 using Bralerio.Shared.VMGold;
 using DWTCombinedChartWrapper;
